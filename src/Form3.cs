@@ -149,17 +149,15 @@ namespace ATTACK.OUT_Editor_Special_Awesome
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			set
 			{
-				EventHandler value2 = Button4_Click;
-				Button button = _Button4;
-				if (button != null)
+				EventHandler withEventsField_Click = Button4_Click;
+				if (_Button4 != null)
 				{
-					button.Click -= value2;
+					_Button4.Click -= withEventsField_Click;
 				}
 				_Button4 = value;
-				button = _Button4;
-				if (button != null)
+				if (_Button4 != null)
 				{
-					button.Click += value2;
+					_Button4.Click += withEventsField_Click;
 				}
 			}
 		}
@@ -173,17 +171,15 @@ namespace ATTACK.OUT_Editor_Special_Awesome
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			set
 			{
-				EventHandler value2 = Button3_Click;
-				Button button = _Button3;
-				if (button != null)
+				EventHandler withEventsField_Click = Button3_Click;
+				if (_Button3 != null)
 				{
-					button.Click -= value2;
+					_Button3.Click -= withEventsField_Click;
 				}
 				_Button3 = value;
-				button = _Button3;
-				if (button != null)
+				if (_Button3 != null)
 				{
-					button.Click += value2;
+					_Button3.Click += withEventsField_Click;
 				}
 			}
 		}
@@ -197,17 +193,15 @@ namespace ATTACK.OUT_Editor_Special_Awesome
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			set
 			{
-				EventHandler value2 = Button2_Click;
-				Button button = _Button1;
-				if (button != null)
+				EventHandler withEventsField_Click = Button2_Click;
+				if (_Button1 != null)
 				{
-					button.Click -= value2;
+					_Button1.Click -= withEventsField_Click;
 				}
 				_Button1 = value;
-				button = _Button1;
-				if (button != null)
+				if (_Button1 != null)
 				{
-					button.Click += value2;
+					_Button1.Click += withEventsField_Click;
 				}
 			}
 		}
@@ -221,17 +215,15 @@ namespace ATTACK.OUT_Editor_Special_Awesome
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			set
 			{
-				EventHandler value2 = ComboBox1_SelectedIndexChanged;
-				ComboBox comboBox = _ComboBox1;
-				if (comboBox != null)
+				EventHandler withEventsField_SelectedIndexChanged = ComboBox1_SelectedIndexChanged;
+				if (_ComboBox1 != null)
 				{
-					comboBox.SelectedIndexChanged -= value2;
+					_ComboBox1.SelectedIndexChanged -= withEventsField_SelectedIndexChanged;
 				}
 				_ComboBox1 = value;
-				comboBox = _ComboBox1;
-				if (comboBox != null)
+				if (_ComboBox1 != null)
 				{
-					comboBox.SelectedIndexChanged += value2;
+					_ComboBox1.SelectedIndexChanged += withEventsField_SelectedIndexChanged;
 				}
 			}
 		}
@@ -245,17 +237,15 @@ namespace ATTACK.OUT_Editor_Special_Awesome
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			set
 			{
-				EventHandler value2 = TextBox1_TextChanged;
-				TextBox textBox = _TextBox1;
-				if (textBox != null)
+				EventHandler withEventsField_TextChanged = TextBox1_TextChanged;
+				if (_TextBox1 != null)
 				{
-					textBox.TextChanged -= value2;
+					_TextBox1.TextChanged -= withEventsField_TextChanged;
 				}
 				_TextBox1 = value;
-				textBox = _TextBox1;
-				if (textBox != null)
+				if (_TextBox1 != null)
 				{
-					textBox.TextChanged += value2;
+					_TextBox1.TextChanged += withEventsField_TextChanged;
 				}
 			}
 		}
@@ -269,17 +259,15 @@ namespace ATTACK.OUT_Editor_Special_Awesome
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			set
 			{
-				EventHandler value2 = CheckBox2_CheckedChanged;
-				CheckBox checkBox = _CheckBox2;
-				if (checkBox != null)
+				EventHandler withEventsField_CheckedChanged = CheckBox2_CheckedChanged;
+				if (_CheckBox2 != null)
 				{
-					checkBox.CheckedChanged -= value2;
+					_CheckBox2.CheckedChanged -= withEventsField_CheckedChanged;
 				}
 				_CheckBox2 = value;
-				checkBox = _CheckBox2;
-				if (checkBox != null)
+				if (_CheckBox2 != null)
 				{
-					checkBox.CheckedChanged += value2;
+					_CheckBox2.CheckedChanged += withEventsField_CheckedChanged;
 				}
 			}
 		}
@@ -293,90 +281,80 @@ namespace ATTACK.OUT_Editor_Special_Awesome
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			set
 			{
-				EventHandler value2 = CheckBox1_CheckedChanged;
-				CheckBox checkBox = _CheckBox1;
-				if (checkBox != null)
+				EventHandler withEventsField_CheckedChanged = CheckBox1_CheckedChanged;
+				if (_CheckBox1 != null)
 				{
-					checkBox.CheckedChanged -= value2;
+					_CheckBox1.CheckedChanged -= withEventsField_CheckedChanged;
 				}
 				_CheckBox1 = value;
-				checkBox = _CheckBox1;
-				if (checkBox != null)
+				if (_CheckBox1 != null)
 				{
-					checkBox.CheckedChanged += value2;
+					_CheckBox1.CheckedChanged += withEventsField_CheckedChanged;
 				}
 			}
 		}
 
 		private void Form3_Load(object sender, EventArgs e)
 		{
-			checked
+			if (Directory.Exists(AppDomain.CurrentDomain.BaseDirectory + "\\.XML Directory\\"))
 			{
-				if (Directory.Exists(AppDomain.CurrentDomain.BaseDirectory + "\\.XML Directory\\"))
+				DirectoryInfo directoryInfo = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory + "\\.XML Directory\\");
+				FileInfo[] files = directoryInfo.GetFiles("*.XML");
+				foreach (FileInfo fileInfo in files)
 				{
-					DirectoryInfo directoryInfo = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory + "\\.XML Directory\\");
-					FileInfo[] files = directoryInfo.GetFiles("*.XML");
-					FileInfo[] array = files;
-					foreach (FileInfo fileInfo in array)
-					{
-						string str = fileInfo.Name.Remove(fileInfo.Name.Length - 4);
-						ComboBox1.Items.Add(str);
-					}
+					string str = fileInfo.Name.Remove(fileInfo.Name.Length - 4);
+					ComboBox1.Items.Add(str);
 				}
-				else
-				{
-					Interaction.MsgBox(".XML Directory is missing!", MsgBoxStyle.OkOnly, "ATTACK.OUT Editor Special Awesome by PelriLio");
-				}
-				if (!My.MyProject.Forms.Form1.Overwrite)
-				{
-					CheckBox1.Checked = true;
-					TextBox1.Enabled = true;
-					TextBox1.Text = My.MyProject.Forms.Form1.ChosenXML;
-					ComboBox1.Enabled = false;
-					Button1.Enabled = false;
-					My.MyProject.Forms.Form1.ChosenXMLIndex = ComboBox1.SelectedIndex;
-				}
-				else
-				{
-					CheckBox2.Checked = true;
-					TextBox1.Enabled = false;
-					TextBox1.Text = My.MyProject.Forms.Form1.ChosenXML;
-					ComboBox1.Enabled = true;
-					Button1.Enabled = true;
-					My.MyProject.Forms.Form1.ChosenXMLIndex = ComboBox1.SelectedIndex;
-				}
+			}
+			else
+			{
+				Interaction.MsgBox(".XML Directory is missing!", MsgBoxStyle.OkOnly, "ATTACK.OUT Editor Special Awesome by PelriLio");
+			}
+			if (!My.MyProject.Forms.Form1.Overwrite)
+			{
+				CheckBox1.Checked = true;
+				TextBox1.Enabled = true;
+				TextBox1.Text = My.MyProject.Forms.Form1.ChosenXML;
+				ComboBox1.Enabled = false;
+				Button1.Enabled = false;
+				My.MyProject.Forms.Form1.ChosenXMLIndex = ComboBox1.SelectedIndex;
+			}
+			else
+			{
+				CheckBox2.Checked = true;
+				TextBox1.Enabled = false;
+				TextBox1.Text = My.MyProject.Forms.Form1.ChosenXML;
+				ComboBox1.Enabled = true;
+				Button1.Enabled = true;
+				My.MyProject.Forms.Form1.ChosenXMLIndex = ComboBox1.SelectedIndex;
 			}
 		}
 
 		private void Button2_Click(object sender, EventArgs e)
 		{
-			checked
+			ComboBox1.Items.Clear();
+			bool flag = true;
+			if (Directory.Exists(AppDomain.CurrentDomain.BaseDirectory + "\\.XML Directory\\"))
 			{
-				ComboBox1.Items.Clear();
-				bool flag = true;
-				if (Directory.Exists(AppDomain.CurrentDomain.BaseDirectory + "\\.XML Directory\\"))
+				DirectoryInfo directoryInfo = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory + "\\.XML Directory\\");
+				FileInfo[] files = directoryInfo.GetFiles("*.XML");
+				foreach (FileInfo fileInfo in files)
 				{
-					DirectoryInfo directoryInfo = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory + "\\.XML Directory\\");
-					FileInfo[] files = directoryInfo.GetFiles("*.XML");
-					FileInfo[] array = files;
-					foreach (FileInfo fileInfo in array)
+					string text = fileInfo.Name.Remove(fileInfo.Name.Length - 4);
+					ComboBox1.Items.Add(text);
+					if (Operators.CompareString(text, XMLChosen, TextCompare: false) == 0)
 					{
-						string text = fileInfo.Name.Remove(fileInfo.Name.Length - 4);
-						ComboBox1.Items.Add(text);
-						if (Operators.CompareString(text, XMLChosen, TextCompare: false) == 0)
-						{
-							flag = false;
-						}
+						flag = false;
 					}
 				}
-				else
-				{
-					Interaction.MsgBox(".XML Directory is missing!", MsgBoxStyle.OkOnly, "ATTACK.OUT Editor Special Awesome by PelriLio");
-				}
-				if (flag)
-				{
-					XMLChosen = "";
-				}
+			}
+			else
+			{
+				Interaction.MsgBox(".XML Directory is missing!", MsgBoxStyle.OkOnly, "ATTACK.OUT Editor Special Awesome by PelriLio");
+			}
+			if (flag)
+			{
+				XMLChosen = "";
 			}
 		}
 
@@ -427,68 +405,65 @@ namespace ATTACK.OUT_Editor_Special_Awesome
 
 		private void Form3_KeyDown(object sender, KeyEventArgs e)
 		{
-			checked
+			if (e.KeyCode == Keys.F4)
 			{
-				if (e.KeyCode == Keys.F4)
+				Close();
+				e.Handled = true;
+				e.SuppressKeyPress = true;
+			}
+			else
+			{
+				if (e.KeyCode == Keys.F5)
 				{
-					Close();
+					Button1.PerformClick();
 					e.Handled = true;
 					e.SuppressKeyPress = true;
 				}
-				else
+				else if (e.Modifiers == Keys.Control)
 				{
-					if (e.KeyCode == Keys.F5)
+					if (e.KeyCode.ToString() == "O" || e.KeyCode.ToString() == "o")
+					{
+						if (CheckBox2.Checked)
+						{
+							CheckBox2.Checked = false;
+						}
+						else
+						{
+							CheckBox2.Checked = true;
+						}
+						e.Handled = true;
+						e.SuppressKeyPress = true;
+					}
+					else if (e.KeyCode.ToString() == "N" || e.KeyCode.ToString() == "n")
+					{
+						if (CheckBox1.Checked)
+						{
+							CheckBox1.Checked = false;
+						}
+						else
+						{
+							CheckBox1.Checked = true;
+						}
+						e.Handled = true;
+						e.SuppressKeyPress = true;
+					}
+					else if (e.KeyCode.ToString() == "R" || e.KeyCode.ToString() == "r")
 					{
 						Button1.PerformClick();
 						e.Handled = true;
 						e.SuppressKeyPress = true;
 					}
-					else if (e.Modifiers == Keys.Control)
+					else if (e.KeyCode.ToString() == "S" || e.KeyCode.ToString() == "s")
 					{
-						if (Operators.CompareString(e.KeyCode.ToString(), "O", TextCompare: false) == 0 || Operators.CompareString(e.KeyCode.ToString(), "o", TextCompare: false) == 0)
-						{
-							if (CheckBox2.Checked)
-							{
-								CheckBox2.Checked = false;
-							}
-							else
-							{
-								CheckBox2.Checked = true;
-							}
-							e.Handled = true;
-							e.SuppressKeyPress = true;
-						}
-						else if (Operators.CompareString(e.KeyCode.ToString(), "N", TextCompare: false) == 0 || Operators.CompareString(e.KeyCode.ToString(), "n", TextCompare: false) == 0)
-						{
-							if (CheckBox1.Checked)
-							{
-								CheckBox1.Checked = false;
-							}
-							else
-							{
-								CheckBox1.Checked = true;
-							}
-							e.Handled = true;
-							e.SuppressKeyPress = true;
-						}
-						else if (Operators.CompareString(e.KeyCode.ToString(), "R", TextCompare: false) == 0 || Operators.CompareString(e.KeyCode.ToString(), "r", TextCompare: false) == 0)
-						{
-							Button1.PerformClick();
-							e.Handled = true;
-							e.SuppressKeyPress = true;
-						}
-						else if (Operators.CompareString(e.KeyCode.ToString(), "S", TextCompare: false) == 0 || Operators.CompareString(e.KeyCode.ToString(), "s", TextCompare: false) == 0)
-						{
-							Button3.PerformClick();
-							e.Handled = true;
-							e.SuppressKeyPress = true;
-						}
-						else if (Operators.CompareString(e.KeyCode.ToString(), "L", TextCompare: false) == 0 || Operators.CompareString(e.KeyCode.ToString(), "l", TextCompare: false) == 0)
-						{
-							Close();
-							e.Handled = true;
-							e.SuppressKeyPress = true;
-						}
+						Button3.PerformClick();
+						e.Handled = true;
+						e.SuppressKeyPress = true;
+					}
+					else if (e.KeyCode.ToString() == "L" || e.KeyCode.ToString() == "l")
+					{
+						Close();
+						e.Handled = true;
+						e.SuppressKeyPress = true;
 					}
 				}
 			}
@@ -496,26 +471,23 @@ namespace ATTACK.OUT_Editor_Special_Awesome
 
 		private void Button3_Click(object sender, EventArgs e)
 		{
-			checked
+			if (CheckBox2.Checked & (Operators.CompareString(XMLChosen, "", TextCompare: false) != 0))
 			{
-				if (CheckBox2.Checked & (Operators.CompareString(XMLChosen, "", TextCompare: false) != 0))
-				{
-					My.MyProject.Forms.Form1.ChosenXML = XMLChosen;
-					My.MyProject.Forms.Form1.ChosenXMLIndex = ComboBox1.SelectedIndex;
-					My.MyProject.Forms.Form1.SaveXML();
-					Close();
-				}
-				else if (CheckBox1.Checked & (Operators.CompareString(TextBox1.Text, "", TextCompare: false) != 0))
-				{
-					My.MyProject.Forms.Form1.ChosenXML = TextBox1.Text;
-					My.MyProject.Forms.Form1.ChosenXMLIndex = ComboBox1.SelectedIndex;
-					My.MyProject.Forms.Form1.SaveXML();
-					Close();
-				}
-				else
-				{
-					Interaction.MsgBox("Error with saving, settings invalid. Please try again.", MsgBoxStyle.OkOnly, "ATTACK.OUT Editor Special Awesome by PelriLio");
-				}
+				My.MyProject.Forms.Form1.ChosenXML = XMLChosen;
+				My.MyProject.Forms.Form1.ChosenXMLIndex = ComboBox1.SelectedIndex;
+				My.MyProject.Forms.Form1.SaveXML();
+				Close();
+			}
+			else if (CheckBox1.Checked & (Operators.CompareString(TextBox1.Text, "", TextCompare: false) != 0))
+			{
+				My.MyProject.Forms.Form1.ChosenXML = TextBox1.Text;
+				My.MyProject.Forms.Form1.ChosenXMLIndex = ComboBox1.SelectedIndex;
+				My.MyProject.Forms.Form1.SaveXML();
+				Close();
+			}
+			else
+			{
+				Interaction.MsgBox("Error with saving, settings invalid. Please try again.", MsgBoxStyle.OkOnly, "ATTACK.OUT Editor Special Awesome by PelriLio");
 			}
 		}
 
