@@ -193,7 +193,7 @@ namespace ATTACK.OUT_Editor_Special_Awesome
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			set
 			{
-				EventHandler withEventsField_Click = Button2_Click;
+				EventHandler withEventsField_Click = Button1_Click;
 				if (_Button1 != null)
 				{
 					_Button1.Click -= withEventsField_Click;
@@ -330,7 +330,7 @@ namespace ATTACK.OUT_Editor_Special_Awesome
 			}
 		}
 
-		private void Button2_Click(object sender, EventArgs e)
+		private void Button1_Click(object sender, EventArgs e)
 		{
 			ComboBox1.Items.Clear();
 			bool flag = true;

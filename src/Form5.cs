@@ -27,9 +27,7 @@ namespace ATTACK.OUT_Editor_Special_Awesome
         public Form5()
         {
             Load += Form5_Load;
-            // The handler keeps the open dialog's name but is this form's own copy, with Ctrl+S in
-            // place of Ctrl+O.
-            KeyDown += Form4_KeyDown;
+            KeyDown += Form5_KeyDown;
             OUTChosen = "";
             InitializeComponent();
         }
@@ -191,7 +189,7 @@ namespace ATTACK.OUT_Editor_Special_Awesome
         /// F4 and Ctrl+L close, F5 and Ctrl+R refresh, Ctrl+S saves; KeyPreview lets these fire
         /// whatever control has focus.
         /// </summary>
-        private void Form4_KeyDown(object sender, KeyEventArgs e)
+        private void Form5_KeyDown(object sender, KeyEventArgs e)
         {
             if (e.KeyCode == Keys.F4)
             {
