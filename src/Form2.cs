@@ -226,8 +226,8 @@ namespace ATTACK.OUT_Editor_Special_Awesome
                     // Drops the last four characters, the ".XML" extension: "Fire.XML" becomes
                     // "Fire". This relies on the "*.XML" filter returning only names that end in a
                     // four-character extension.
-                    string thisfile = fi.Name.Remove(fi.Name.Length - 4);
-                    ComboBox1.Items.Add(thisfile);
+                    string name = fi.Name.Remove(fi.Name.Length - 4);
+                    ComboBox1.Items.Add(name);
                 }
             }
             else
@@ -264,18 +264,18 @@ namespace ATTACK.OUT_Editor_Special_Awesome
             ComboBox1.Items.Clear();
             // Stays true only if the current choice is missing from the refreshed list. In that
             // case the choice is cleared below, so Open cannot pass a stale name.
-            bool xmlstillexists = true;
+            bool choiceIsGone = true;
             if (Directory.Exists(AppDomain.CurrentDomain.BaseDirectory + @"\.XML Directory\"))
             {
                 var info = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory + @"\.XML Directory\");
                 var files = info.GetFiles("*.XML");
                 foreach (var fi in files)
                 {
-                    string thisfile = fi.Name.Remove(fi.Name.Length - 4);
-                    ComboBox1.Items.Add(thisfile);
+                    string name = fi.Name.Remove(fi.Name.Length - 4);
+                    ComboBox1.Items.Add(name);
                     // Case-sensitive match against the stored name.
-                    if (thisfile == XMLChosen)
-                        xmlstillexists = false;
+                    if (name == XMLChosen)
+                        choiceIsGone = false;
                 }
             }
             else
@@ -283,7 +283,7 @@ namespace ATTACK.OUT_Editor_Special_Awesome
                 Interaction.MsgBox(".XML Directory is missing!", MsgBoxStyle.OkOnly, "ATTACK.OUT Editor Special Awesome by SampleAuthor");
             }
             // This also runs when the directory is missing, so the choice is cleared then too.
-            if (xmlstillexists == true)
+            if (choiceIsGone)
                 XMLChosen = "";
         }
 

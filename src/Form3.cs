@@ -302,8 +302,8 @@ namespace ATTACK.OUT_Editor_Special_Awesome
 				FileInfo[] files = directoryInfo.GetFiles("*.XML");
 				foreach (FileInfo fileInfo in files)
 				{
-					string str = fileInfo.Name.Remove(fileInfo.Name.Length - 4);
-					ComboBox1.Items.Add(str);
+					string name = fileInfo.Name.Remove(fileInfo.Name.Length - 4);
+					ComboBox1.Items.Add(name);
 				}
 			}
 			else
@@ -333,18 +333,18 @@ namespace ATTACK.OUT_Editor_Special_Awesome
 		private void Button1_Click(object sender, EventArgs e)
 		{
 			ComboBox1.Items.Clear();
-			bool flag = true;
+			bool choiceIsGone = true;
 			if (Directory.Exists(AppDomain.CurrentDomain.BaseDirectory + "\\.XML Directory\\"))
 			{
 				DirectoryInfo directoryInfo = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory + "\\.XML Directory\\");
 				FileInfo[] files = directoryInfo.GetFiles("*.XML");
 				foreach (FileInfo fileInfo in files)
 				{
-					string text = fileInfo.Name.Remove(fileInfo.Name.Length - 4);
-					ComboBox1.Items.Add(text);
-					if (Operators.CompareString(text, XMLChosen, TextCompare: false) == 0)
+					string name = fileInfo.Name.Remove(fileInfo.Name.Length - 4);
+					ComboBox1.Items.Add(name);
+					if (Operators.CompareString(name, XMLChosen, TextCompare: false) == 0)
 					{
-						flag = false;
+						choiceIsGone = false;
 					}
 				}
 			}
@@ -352,7 +352,7 @@ namespace ATTACK.OUT_Editor_Special_Awesome
 			{
 				Interaction.MsgBox(".XML Directory is missing!", MsgBoxStyle.OkOnly, "ATTACK.OUT Editor Special Awesome by PelriLio");
 			}
-			if (flag)
+			if (choiceIsGone)
 			{
 				XMLChosen = "";
 			}

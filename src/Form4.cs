@@ -132,8 +132,8 @@ namespace ATTACK.OUT_Editor_Special_Awesome
                 {
                     // Drops the last four characters, the ".OUT" extension, so "STAGE1.OUT" is
                     // listed as "STAGE1".
-                    string temp = fiFile.Name.Remove(fiFile.Name.Length - 4);
-                    ComboBox1.Items.Add(temp);
+                    string name = fiFile.Name.Remove(fiFile.Name.Length - 4);
+                    ComboBox1.Items.Add(name);
                 }
             }
             else
@@ -165,17 +165,17 @@ namespace ATTACK.OUT_Editor_Special_Awesome
         {
             ComboBox1.Items.Clear();
             // Stays true unless the current choice is still in the folder after the refresh.
-            bool someThingFAIL = true;
+            bool choiceIsGone = true;
             if (System.IO.Directory.Exists(AppDomain.CurrentDomain.BaseDirectory.ToString() + @"\.OUT Directory\"))
             {
                 System.IO.DirectoryInfo di = new System.IO.DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory.ToString() + @"\.OUT Directory\");
                 System.IO.FileInfo[] fi = di.GetFiles("*.OUT");
                 foreach (System.IO.FileInfo fiFile in fi)
                 {
-                    string temp = fiFile.Name.Remove(fiFile.Name.Length - 4);
-                    ComboBox1.Items.Add(temp);
+                    string name = fiFile.Name.Remove(fiFile.Name.Length - 4);
+                    ComboBox1.Items.Add(name);
                     // Exact, case-sensitive match against the rebuilt list.
-                    if (temp == OUTChosen) someThingFAIL = false;
+                    if (name == OUTChosen) choiceIsGone = false;
                 }
             }
             else
@@ -184,7 +184,7 @@ namespace ATTACK.OUT_Editor_Special_Awesome
             }
             // Clears a choice whose file is gone, or every choice when the folder is missing, so
             // Open cannot use a stale name.
-            if (someThingFAIL) OUTChosen = "";
+            if (choiceIsGone) OUTChosen = "";
         }
 
         /// <summary>
