@@ -18,7 +18,7 @@ namespace ATTACK.OUT_Editor_Special_Awesome
         {
             try
             {
-                if (disposing && components is object)
+                if (disposing && components != null)
                 {
                     components.Dispose();
                 }

@@ -124,9 +124,9 @@ namespace ATTACK.OUT_Editor_Special_Awesome
 
         private void Form4_Load(object sender, System.EventArgs e)
         {
-            if (System.IO.Directory.Exists(AppDomain.CurrentDomain.BaseDirectory.ToString() + @"\.OUT Directory\"))
+            if (System.IO.Directory.Exists(AppDomain.CurrentDomain.BaseDirectory + @"\.OUT Directory\"))
             {
-                System.IO.DirectoryInfo di = new System.IO.DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory.ToString() + @"\.OUT Directory\");
+                System.IO.DirectoryInfo di = new System.IO.DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory + @"\.OUT Directory\");
                 System.IO.FileInfo[] fi = di.GetFiles("*.OUT");
                 foreach (System.IO.FileInfo fiFile in fi)
                 {
@@ -166,9 +166,9 @@ namespace ATTACK.OUT_Editor_Special_Awesome
             ComboBox1.Items.Clear();
             // Stays true unless the current choice is still in the folder after the refresh.
             bool choiceIsGone = true;
-            if (System.IO.Directory.Exists(AppDomain.CurrentDomain.BaseDirectory.ToString() + @"\.OUT Directory\"))
+            if (System.IO.Directory.Exists(AppDomain.CurrentDomain.BaseDirectory + @"\.OUT Directory\"))
             {
-                System.IO.DirectoryInfo di = new System.IO.DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory.ToString() + @"\.OUT Directory\");
+                System.IO.DirectoryInfo di = new System.IO.DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory + @"\.OUT Directory\");
                 System.IO.FileInfo[] fi = di.GetFiles("*.OUT");
                 foreach (System.IO.FileInfo fiFile in fi)
                 {
